@@ -83,9 +83,9 @@ public class UIManager : MonoBehaviour {
     }
 
     public void DisplayMission(MissionData currentMission, int amountComplete = 0) {
-        // Every mission type other than NoMission must be an ActionMissionData, or the casts below
+        // Every mission type other than Narrative must be an ActionMissionData, or the casts below
         // yield null.
-        if (currentMission.MissionType == EMissionType.NoMission) {
+        if (currentMission.MissionType == EMissionType.Narrative) {
             HideMission();
         } else {
             // если миссия закончлась, то амаунт комплит будет равен нужному числу.
