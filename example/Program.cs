@@ -181,8 +181,9 @@ namespace Example
                 Console.WriteLine($"wind {SoundScript.WindLoop.volume:0.00}, fog {RenderSettings.fogDensity:0.000}");
                 var screen = Engine.Live<TvText>().First().GetComponent<Renderer>();
                 Console.WriteLine($"tv text offset {screen.material.mainTextureOffset.y:0.00}; roof {(Engine.Live<RoofActivator>().First().GetComponent<Renderer>().enabled ? "rendered" : "not rendered")}");
-                var cutscene = Engine.Live<PlayerActivator>().First().cutscene_camera;
-                Console.WriteLine($"cutscene camera: {(cutscene.gameObject.activeInHierarchy ? "on at " + cutscene.position : "off")}");
+                var cutscenes = Engine.Live<PlayerActivator>().First();
+                var cutscene = cutscenes.cutscene_camera;
+                Console.WriteLine($"cutscene camera: {(cutscene.gameObject.activeInHierarchy ? "on at " + cutscene.position : "off")}; wife {(cutscenes.SimpleFarmer_FarmersWife_White.activeSelf ? "shown" : "hidden")}");
             }
         }
     }
