@@ -143,7 +143,7 @@ namespace Example
             if (heart != null)
             {
                 var fill = Engine.Live<Image>().First(i => i.name == "heart-fill");
-                Console.WriteLine($"heart: fill {fill.fillAmount:0.00}, colour {fill.color}, beat {heart.transform.localScale.x:0.00}, {(heart.transform.parent.name == "heart-centre" ? "centred" : "in the corner")}");
+                Console.WriteLine($"heart: fill {fill.fillAmount:0.00}, colour {fill.color}, beat {heart.transform.localScale.x:0.00}, {(heart.transform.parent.name == "heart-centre" ? "centred" : "in the corner")}, blur {OnOff(Engine.Live<TranslucentImage>().First(i => i.name == "heart-blur").enabled)}");
             }
             var blur = Engine.Live<TranslucentImage>().FirstOrDefault(i => i.name == "blur");
             if (blur != null) Console.WriteLine($"blur source: {blur.source?.name}; crosshair {OnOff(Engine.objects.Any(o => o.name == "crosshair" && o.activeInHierarchy))}");
