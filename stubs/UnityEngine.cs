@@ -123,7 +123,7 @@ namespace UnityEngine
                     behaviour.awoken = true;
                     Call(behaviour, "Awake");
                 }
-                bool on = go.activeInHierarchy && behaviour.enabled && !behaviour.destroyed;
+                bool on = go.activeInHierarchy && behaviour.enabled;
                 if (on != behaviour.onEnabled)
                 {
                     behaviour.onEnabled = on;
@@ -202,20 +202,24 @@ namespace UnityEngine
             if (go == null)
             {
                 var component = (Component)target;
-                if (component is Behaviour b && b.onEnabled) { b.onEnabled = false; Engine.Call(b, "OnDisable"); }
+                if (component is Behaviour b) Disable(b);
                 component.destroyed = true;
                 component.gameObject.components.Remove(component);
                 return;
             }
             foreach (var child in go.transform.children.ToList()) DestroyImmediate(child.gameObject);
-            foreach (var b in go.components.OfType<Behaviour>().ToList())
-            {
-                if (b.onEnabled) { b.onEnabled = false; Engine.Call(b, "OnDisable"); }
-            }
+            foreach (var b in go.components.OfType<Behaviour>().ToList()) Disable(b);
             foreach (var c in go.components) c.destroyed = true;
             go.destroyed = true;
             go.transform.SetParent(null, true);
             Engine.objects.Remove(go);
+        }
+
+        private static void Disable(Behaviour behaviour)
+        {
+            if (!behaviour.onEnabled) return;
+            behaviour.onEnabled = false;
+            Engine.Call(behaviour, "OnDisable");
         }
 
         public static void DontDestroyOnLoad(Object target)
