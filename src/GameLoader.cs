@@ -88,6 +88,7 @@ public class GameLoader : MonoBehaviour
         dayIndex = 0;
         // Reset so a loader in a later scene can start a new run.
         isInsantiated = false;
+        SceneManager.sceneLoaded -= OnSceneLoaded;
 
         DestroyImmediate(this.gameObject);
         UIManager.Instance.PlayPostStorySequence();

@@ -107,6 +107,7 @@ public class HeartBeatAnimator : MonoBehaviour {
 
         private void OnComplete() {
             if (!loop) {
+                currentTween = null;
                 return;
             }
 
@@ -174,12 +175,13 @@ public class HeartBeatAnimator : MonoBehaviour {
         }
 
         public void OnEnable() {
-            // currentTween is replaced on every leg, so pause and resume hit the running one.
-            currentTween.resume();
+            // currentTween is replaced on every leg and cleared after the last one, so pause and
+            // resume hit the running one or none.
+            currentTween?.resume();
         }
 
         public void OnDisable() {
-            currentTween.pause();
+            currentTween?.pause();
         }
 
         public void SetIntensity(float intensity) {

@@ -86,12 +86,13 @@ public class InteractiveObject : MonoBehaviour
         if (objectForActivate != null)
         {
             // Equal to !isFinished || IsRepeatable: a non-repeatable object toggles once, a
-            // repeatable one toggles on every use.
+            // repeatable one toggles on every use. An object to deactivate is toggled below before
+            // the object is finished.
             if (!isFinished || (isFinished && IsRepeatable))
             {
                 SoundScript.PlaySound(SoundScript.Item);
                 objectForActivate.SetActive(!objectForActivate.activeSelf);
-                if (!IsRepeatable)
+                if (!IsRepeatable && objectForDeactivate == null)
                 {
                     isFinished = true;
                 }

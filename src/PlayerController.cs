@@ -72,8 +72,8 @@ public class PlayerController : MonoBehaviour {
             else {
                 if(lastInteractiveObject != null && lastInteractiveObject.outline != null) {
                     lastInteractiveObject.outline.enabled = false;
-                    lastInteractiveObject = null;
                 }
+                lastInteractiveObject = null;
             }
 
             CheckWindSoundAndFOG();
