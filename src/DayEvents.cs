@@ -129,10 +129,9 @@ public class DayEvents : ScriptableObject
 
     private void CheckComplete()
     {
-        int v;
-        if (!CurrentMission.TryComplete(interactiveObjects, out v))
+        if (!CurrentMission.TryComplete(interactiveObjects, out int completeNumber))
         {
-            UIManager.Instance.DisplayMission(CurrentMission, v);
+            UIManager.Instance.DisplayMission(CurrentMission, completeNumber);
         }
     }
 

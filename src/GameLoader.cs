@@ -19,17 +19,17 @@ public class GameLoader : MonoBehaviour
     private static UnityAction gameLoadCallback;
     public static bool isGameOver;
 
-    private static bool isInsantiated;
+    private static bool isInstantiated;
 
     void Awake()
     {
         // A copy in a reloaded scene destroys itself, so only the first loader drives the days.
-        if (isInsantiated)
+        if (isInstantiated)
         {
             DestroyImmediate(this.gameObject);
             return;
         }
-        isInsantiated = true;
+        isInstantiated = true;
         SceneManager.sceneLoaded += OnSceneLoaded;
         dayIndex = startFromDay;
         DontDestroyOnLoad(this.gameObject);
@@ -87,7 +87,7 @@ public class GameLoader : MonoBehaviour
         UIManager.Instance.ToggleDialogueMode(false);
         dayIndex = 0;
         // Reset so a loader in a later scene can start a new run.
-        isInsantiated = false;
+        isInstantiated = false;
         SceneManager.sceneLoaded -= OnSceneLoaded;
 
         DestroyImmediate(this.gameObject);

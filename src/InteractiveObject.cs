@@ -40,20 +40,20 @@ public class InteractiveObject : MonoBehaviour
     /// </summary>
     public virtual bool isActive()
     {
-        bool v = isFinished;
+        bool isDone = isFinished;
         if (IsRepeatable)
         {
             // check child object false state
             if (objectType == EObjectType.TV)
             {
-                v = objectForActivate.activeSelf;
+                isDone = objectForActivate.activeSelf;
             }
             else if (objectType == EObjectType.Radio)
             {
-                v = !objectForDeactivate.activeSelf;
+                isDone = !objectForDeactivate.activeSelf;
             }
         }
-        return v;
+        return isDone;
     }
 
     public void PlayAudio()

@@ -33,7 +33,7 @@ public abstract class MissionData : ScriptableObject
         return false;
     }
 
-    public virtual bool TryComplete( EObjectType interactiveObjects)
+    public virtual bool TryComplete( EObjectType objectType)
     {
         return false;
     }
