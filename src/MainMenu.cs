@@ -32,7 +32,7 @@ public class MainMenu : MonoBehaviour {
 
     public void StartGame() {
         // Scene names must match scenes in the build list.
-        SceneManager.LoadScene("house");
+        SceneManager.LoadScene(GameLoader.SCENE_NAME);
     }
 
     public void ExitGame() {

@@ -54,8 +54,6 @@ public class PlayerController : MonoBehaviour {
         // The hover raycast and ambience blend run at most once every 0.1 s, not every frame.
         if (Time.time > CheckTimer) {
             if (Physics.Raycast(cam.ScreenPointToRay( new Vector3(Screen.width / 2f,Screen.height / 2,0) ), out hit, 5, LayerMaskInteractive) ) {
-                var hittedObject = hit.transform;
-
                 // The previous outline is switched off first, so at most one object is outlined at
                 // a time.
                 if(lastInteractiveObject != null && lastInteractiveObject.outline != null)
