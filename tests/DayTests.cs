@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 3, 4, 5, 8, 10 and 14: days, missions, start commands, calendar, cutscenes, game over.
+    // Days, missions, start commands, calendar, cutscenes, game over.
     public class DayTests
     {
         private static int Count(string text, string part)

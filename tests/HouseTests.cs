@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 6, 7, 9, 11, 12 and 13: using things, door, picture, heart, ambience, exit dialog.
+    // Using things, door, picture, heart, ambience, exit dialog.
     public class HouseTests
     {
         private const string AfterCutscene = "button start\nwait 3.5\ntalk\nwait 8";
